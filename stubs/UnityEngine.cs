@@ -234,20 +234,10 @@ namespace UnityEngine
 		}
 	}
 
+	// GUI drawing is recorded, not rendered, so the GUI matrix holds no values.
 	public struct Matrix4x4
 	{
-		float[] m;
-
-		// Translation, then rotation, then scale, as a row-major 4x4 matrix.
-		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
-		{
-			float x = q.x, y = q.y, z = q.z, w = q.w;
-			return new Matrix4x4 { m = new[] {
-				(1 - 2 * (y * y + z * z)) * s.x, 2 * (x * y - w * z) * s.y, 2 * (x * z + w * y) * s.z, pos.x,
-				2 * (x * y + w * z) * s.x, (1 - 2 * (x * x + z * z)) * s.y, 2 * (y * z - w * x) * s.z, pos.y,
-				2 * (x * z - w * y) * s.x, 2 * (y * z + w * x) * s.y, (1 - 2 * (x * x + y * y)) * s.z, pos.z,
-				0, 0, 0, 1 } };
-		}
+		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) => new Matrix4x4();
 	}
 
 	public static class Mathf
