@@ -54,8 +54,8 @@ public static class Example
 		var arg = words.Length > 1 ? words[1] : "";
 		switch (words[0])
 		{
-			// A touch lasts at least one frame.
-			case "tap": Press(arg, true); Engine.Frame(FrameLength); Press(arg, false); break;
+			// A touch lasts a frame, and so does the release after it.
+			case "tap": Press(arg, true); Run("frames 1"); Press(arg, false); Run("frames 1"); break;
 			case "down": Press(arg, true); break;
 			case "up": Press(arg, false); break;
 			case "click": Engine.Click = arg; Engine.Frame(FrameLength); break;
@@ -238,7 +238,7 @@ public static class Example
 		soldier.gameObject.AddComponent<EnemyDamage>();
 		Make<AIRig>("SoldierAI", soldier).Actions.Add(new ChooseWayPoint());
 
-		Make<PointLookAt>("Gunner", null, new Vector3(0, 25, 40));
+		Make<PointLookAt>("Gunner", null, new Vector3(10, 0, 0));
 		Make<Roater>("Roater", null, new Vector3(20, 0, 20)).player = gun.transform;
 		Make<RocketPlayerMovement>("RocketPlayer").Heli = heli.transform;
 		Make<AIRig>("Patrol", null, new Vector3(60, 0, 0)).Actions.Add(new ChooseWayPointPatroling());

@@ -5,12 +5,11 @@ namespace StartApp
 {
 	public static class StartAppWrapper
 	{
-		static bool ready, loaded;
+		static bool loaded;
 
-		public static void init() => ready = true;
+		public static void init() { }
 
-		// Loads one advert once init has run.
-		public static void loadAd() => loaded = ready;
+		public static void loadAd() => loaded = true;
 
 		// Shows the loaded advert, if any, and uses it up.
 		public static void showAd()
