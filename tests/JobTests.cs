@@ -194,10 +194,15 @@ public class JobTests : SceneTest
 	public void HitDamagesAndFlashesBloodAndEmptyHealthEndsTheGame()
 	{
 		Example.Start("Level-01");
-		Run("frames 1", "hit");
+		Run("frames 1");
 		var health = Get<dfTextureSprite>("playerHealth");
 		var blood = Get<dfTextureSprite>("blood");
-		Assert.InRange(1 - health.FillAmount, 0.008f, 0.05f);
+		for (int hit = 0; hit < 18; hit++)
+		{
+			var before = health.FillAmount;
+			Run("hit");
+			Assert.InRange(before - health.FillAmount, 0.008f - 1e-6f, 0.05f + 1e-6f);
+		}
 		Assert.True(blood.IsVisible);
 		Run("frames 31");
 		Assert.False(blood.IsVisible);
