@@ -60,7 +60,10 @@ public static class Example
 			case "up": Press(arg, false); break;
 			case "click": Engine.Click = arg; Engine.Frame(FrameLength); break;
 			case "frames": for (int i = int.Parse(arg); i > 0 && !Engine.Quit; i--) Engine.Frame(FrameLength); break;
-			case "load": Engine.Load(Array.IndexOf(Engine.Scenes, arg)); break;
+			case "load":
+				if (Engine.Scenes.Contains(arg)) Engine.Load(Array.IndexOf(Engine.Scenes, arg));
+				else Console.WriteLine(arg + ": not in the build list");
+				break;
 			case "hit": Hit(); break;
 			case "show": Show(); break;
 			default: Console.WriteLine("commands: tap|down|up NAME, click TEXT, frames N, load NAME, hit, show"); break;

@@ -38,10 +38,10 @@ public class dfTouchJoystick : dfControl
 
 public class dfMouseEventArgs { }
 
-// Plays for Length seconds of game time.
+// Plays for half a second of game time.
 public class dfTweenFloat : MonoBehaviour
 {
-	public float Length = 0.5f;
+	const float Length = 0.5f;
 	public bool IsPlaying;
 	float played;
 

@@ -32,11 +32,14 @@ namespace UnityEngine
 		{
 			var from = (GameObject)original;
 			var copy = new GameObject(from.name + "(Clone)") { tag = from.tag };
-			copy.SetActive(from.activeSelf);
+			copy.SetActive(false);
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			foreach (var c in from.components)
 				if (!(c is Transform)) copy.Add(c.CopyTo(copy));
+			// Awake comes once the copy holds all its components.
+			copy.SetActive(from.activeSelf);
+			if (copy.activeInHierarchy) foreach (var c in copy.components) Engine.Wake(c);
 			return copy;
 		}
 	}
@@ -386,9 +389,9 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public float mass = 1;
+		// An impulse on a body of mass 1.
 		public Vector3 velocity;
-		public void AddForce(Vector3 force, ForceMode mode) => velocity = velocity + force / mass;
+		public void AddForce(Vector3 force, ForceMode mode) => velocity = velocity + force;
 	}
 
 	public class ConstantForce : Behaviour
