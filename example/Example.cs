@@ -61,8 +61,9 @@ public static class Example
 			case "click": Engine.Click = arg; Engine.Frame(FrameLength); break;
 			case "frames": for (int i = int.Parse(arg); i > 0 && !Engine.Quit; i--) Engine.Frame(FrameLength); break;
 			case "load":
-				if (Engine.Scenes.Contains(arg)) Engine.Load(Array.IndexOf(Engine.Scenes, arg));
-				else Console.WriteLine(arg + ": not in the build list");
+				var index = Array.IndexOf(Engine.Scenes, arg);
+				if (index < 0) Console.WriteLine(arg + ": not in the build list");
+				else Engine.Load(index);
 				break;
 			case "hit": Hit(); break;
 			case "show": Show(); break;

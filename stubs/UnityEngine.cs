@@ -279,8 +279,9 @@ namespace UnityEngine
 
 		public static void LoadLevel(string name)
 		{
-			if (Array.IndexOf(Engine.Scenes, name) < 0) Debug.Log("Level '" + name + "' is not in the build list");
-			else Engine.pending = Array.IndexOf(Engine.Scenes, name);
+			var index = Array.IndexOf(Engine.Scenes, name);
+			if (index < 0) Debug.Log("Level '" + name + "' is not in the build list");
+			else Engine.pending = index;
 		}
 
 		public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
