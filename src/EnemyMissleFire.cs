@@ -37,7 +37,7 @@ public class EnemyMissleFire : MonoBehaviour {
 				count++;
 				if (!reached) {
 						// Starts a new coroutine every frame until the first shot sets reached.
-						// Each one clears is_firing after 0.1 s.
+						// Each one clears is_firing after 0.1 s, unless a reload is under way.
 						StartCoroutine (reload_wait ());
 
 				}
@@ -81,6 +81,7 @@ public class EnemyMissleFire : MonoBehaviour {
 		IEnumerator reload_wait()
 		{
 				yield return new WaitForSeconds(0.1f);
+				if (started == false)
 				is_firing=false;
 
 		}

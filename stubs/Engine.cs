@@ -57,19 +57,13 @@ namespace UnityEngine
 				if (!b.started) { b.started = true; Call(b, "Start"); }
 			}
 			foreach (var b in Live()) if (b.started) Call(b, "Update");
-			// Due routines resume newest first. EnemyMissleFire starts a reload_wait every frame
-			// until its first shot, and one of them falls due in the frame in which reload_done
-			// arms the shot; in this order the armed shot stands until the next Update.
-			for (int i = routines.Count - 1; i >= 0; i--)
+			// Due routines resume in the order in which they fall due.
+			foreach (var r in routines.Where(r => clock >= r.due).OrderBy(r => r.due).ToList())
 			{
-				var r = routines[i];
-				if (!r.owner || !r.owner.gameObject.activeInHierarchy) routines.RemoveAt(i);
-				else if (clock >= r.due)
-				{
-					routines.RemoveAt(i);
-					Resume(r.owner, r.routine);
-				}
+				routines.Remove(r);
+				if (r.owner && r.owner.gameObject.activeInHierarchy) Resume(r.owner, r.routine);
 			}
+			routines.RemoveAll(r => !r.owner || !r.owner.gameObject.activeInHierarchy);
 			foreach (var d in doomed.Where(d => clock >= d.Value).ToList()) Kill(d.Key);
 			Drawn.Clear();
 			foreach (var b in Live()) if (b.started) Call(b, "OnGUI");
