@@ -16,7 +16,7 @@ public class EnemyMissleFire : MonoBehaviour {
 		bool audioOnce = false;
 		public static bool tankspotted;
 		public GameObject hitpoint;
-		bool awien=false;
+		bool holdFire=false;
 		public float distance;
 		public float value;
 		int count1=0;
@@ -46,7 +46,7 @@ public class EnemyMissleFire : MonoBehaviour {
 				// 130.
 				if(Application.loadedLevelName=="Level-05" ||Application.loadedLevelName=="Level-01" || Application.loadedLevelName=="Level-02" ||Application.loadedLevelName== "Level-03" )
 			 value=75;
-				if (awien==false) {
+				if (holdFire==false) {
 						// One missile per true is_firing, which is then cleared until reload_done
 						// sets it again.
 						if (is_firing == true && tank) {
@@ -89,12 +89,12 @@ public class EnemyMissleFire : MonoBehaviour {
 		{
 				
 				started=true;
-				StartCoroutine(www());
+				StartCoroutine(reload_cooldown());
 				yield return new WaitForSeconds(1f);
 				is_firing=true;
 				
 		}
-		IEnumerator www()
+		IEnumerator reload_cooldown()
 		{
 				yield return new WaitForSeconds(3);
 				started=false;
