@@ -36,7 +36,7 @@ public abstract class SceneTest
 	protected static Vector3 Forward(Transform t) => t.rotation * new Vector3(0, 0, 1);
 }
 
-public class JobTests : SceneTest
+public class FeatureTests : SceneTest
 {
 	[Fact]
 	public void MainMenuButtons()
